@@ -1,0 +1,12 @@
+namespace VelteVio.Multiplayer
+{
+    /// <summary>
+    /// Online status reported for friends.
+    /// </summary>
+    public enum ChatStatusCode
+    {
+        Offline     = 0,
+        InLobby     = 1,
+        Playing     = 2,
+    }
+}
