@@ -51,8 +51,8 @@ namespace VelteVio.Scala40
 			{
 				PreviousPlayerId = gameState.CurrentPlayerId,
 				NextPlayerId = gameState.StartingPlayerId,
-				PreviousPhase = TurnPhase.NotStarted,
-				NextPhase = TurnPhase.WaitingForDraw,
+				PreviousPhase = TurnPhase.None,
+				NextPhase = TurnPhase.Draw,
 				PreviousTurn = 0,
 				NextTurn = 1
 			};
@@ -69,7 +69,7 @@ namespace VelteVio.Scala40
 				yield return GameStateChange.RiciclaScarti(gameState);
 				yield return GameStateChange.MischiaMazzo(gameState);
 			}
-			yield return GameStateChange.SetTurnPhase(gameState, TurnPhase.WaitingForPlayOrDiscard);
+			yield return GameStateChange.SetTurnPhase(gameState, TurnPhase.Play);
 		}
 
 		public StateChangeBuilder Visit(PickUp action, GameState gameState)
@@ -79,7 +79,7 @@ namespace VelteVio.Scala40
 			return new IGameStateChange[] {
 				GameStateChange.PickUpTopWaste(gameState, out pickedCard),
 				GameStateChange.MustPlayWaste(gameState, pickedCard),
-				GameStateChange.SetTurnPhase(gameState, TurnPhase.WaitingForPlayOrDiscard)
+				GameStateChange.SetTurnPhase(gameState, TurnPhase.Play)
 			}; ;
 		}
 

@@ -64,7 +64,7 @@ namespace VelteVio.Scala40
 				else if (!c.Jolly && c.Rank != pivotRank) return RunValidity.RankNotMatch;
 				suits.Add(c.Suit);
 			}
-			if (suits.Contains(Suit.Joker))
+			if (suits.Contains(Suit.Jolly))
 			{
 				if (jokerReplacement == null)
 				{

@@ -872,7 +872,7 @@ public sealed class Scala40Serializer : global::ProtoBuf.Meta.TypeModel
     /// <summary>
     /// The key selects the typed writer. An unknown key writes nothing and does not throw.
     /// </summary>
-    protected internal override  void Serialize(int key, object value, global::ProtoBuf.ProtoWriter dest)
+    protected override  void Serialize(int key, object value, global::ProtoBuf.ProtoWriter dest)
     {
         switch (key)
         { case 0: Write((global::VelteVio.Scala40.ConfirmOpen)value, dest); return;
@@ -903,7 +903,7 @@ public sealed class Scala40Serializer : global::ProtoBuf.Meta.TypeModel
     /// This must use the same key numbers as knownTypes. An unknown key returns null instead of
     /// throwing.
     /// </summary>
-    protected internal override object Deserialize(int key, object value, global::ProtoBuf.ProtoReader source)
+    protected override object Deserialize(int key, object value, global::ProtoBuf.ProtoReader source)
     {
         switch (key)
         { case 0: return Read((global::VelteVio.Scala40.ConfirmOpen)value, source);
