@@ -21,7 +21,7 @@ namespace VelteVio.Scala40.AI
         /// total replaces the best. An empty possibleRuns leaves both indexes at 0, so indexing
         /// possibleRuns throws.
         /// </summary>
-        public static List<Run> GetMostValuableOpeningRun(GameState gamestate, IRunValidator runValidator, List<List<Run>> possibleRuns, EvaluationMode evalMode)
+        public static List<Run> GetMostValuableOpeningRun(GameState gamestate, IRunValidator runValidator, List<List<Run>> possibleRuns, EvaluationMode evalMode = EvaluationMode.MostScore)
         {
             ScoreCalculator sc = new ScoreCalculator(runValidator);
 
@@ -319,7 +319,7 @@ namespace VelteVio.Scala40.AI
 
             switch (runValidator.Validate(attachToRun))
             {
-                case RunValidity.Group:
+                case RunValidity.ValidGroup:
                     AILogger.Log("GetBestJokerPos group");
                     //every suit can be used => just check which suit has no entry on the exact rank
                     for (int suit = 0; suit < matrixAttach.GetLength(0); suit++)
@@ -341,8 +341,8 @@ namespace VelteVio.Scala40.AI
                         }
                     }
                     break;
-                case RunValidity.IllegalSequence:
-                case RunValidity.Sequence:
+                case RunValidity.ValidSequenceFromAce:
+                case RunValidity.ValidSequence:
                     AILogger.Log("GetBestJokerPos sequence");
 
                     bool foundLeft = false;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using VelteVio.Scala40.DataModel;
 
 namespace VelteVio.Scala40.AI
 {

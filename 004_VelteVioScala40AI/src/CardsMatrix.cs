@@ -23,7 +23,7 @@ namespace VelteVio.Scala40.AI
             14];
             foreach (var card in cards)
             {
-                if (card.Suit != Suit.JOKER)
+                if (card.Suit != Suit.Jolly)
                 {
                     matrix[(int)card.Suit, card.Rank - 1]++;
                     // An ace is counted twice, at column 0 (rank 1) and column 13, so runs like

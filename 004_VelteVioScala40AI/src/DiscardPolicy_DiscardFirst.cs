@@ -56,7 +56,7 @@ namespace VelteVio.Scala40.AI
                         SelectedCard = selCard
                     };
                     // A discard the validator rejects yields null rather than an action list.
-                    if (action.Accept(parentBot.ActionValidator, gameState) == ActionValidity.VALID)
+                    if (action.Accept(parentBot.ActionValidator, gameState) == ActionValidity.Ok)
                     {
                         List<GameAction> actions = new List<GameAction>();
                         actions.Add(action);

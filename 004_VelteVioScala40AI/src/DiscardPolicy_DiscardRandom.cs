@@ -61,7 +61,7 @@ namespace VelteVio.Scala40.AI
                         PlayerId = gameState.CurrentPlayerId,
                         SelectedCard = selCard
                     };
-                    if (action.Accept(parentBot.ActionValidator, gameState) == ActionValidity.VALID)
+                    if (action.Accept(parentBot.ActionValidator, gameState) == ActionValidity.Ok)
                     {
                         List<GameAction> actions = new List<GameAction>();
                         actions.Add(action);

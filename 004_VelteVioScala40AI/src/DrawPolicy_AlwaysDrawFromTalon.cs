@@ -1,10 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 
-using VelteVio.Scala40.Rules;
-using VelteVio.Scala40.Rules.Helpers;
-using VelteVio.Scala40.DataModel;
-using VelteVio.Scala40.Rules.GameActions;
 
 namespace VelteVio.Scala40.AI
 {

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using VelteVio.Scala40.Rules;
-using VelteVio.Scala40.Entities;
 
 namespace VelteVio.Scala40.AI {
 	public class DrawPolicy_TryFromPit : DrawPolicy
@@ -96,8 +94,7 @@ namespace VelteVio.Scala40.AI {
 								Actions = allActions
 							};
 							ActionValidity result = validityCheck.Accept (parentBot.ActionValidator, gameState);
-							// PROB is accepted here as well as True.
-							if (result == ActionValidity.True || result == ActionValidity.PROB) {
+							if (result == ActionValidity.Ok) {
 								// we can open with pit card
 								// add open
 								allActions.Add (new ConfirmOpen () {
@@ -113,7 +110,7 @@ namespace VelteVio.Scala40.AI {
 								return null;
 							}
 						} else if (playerAlreadyOpn) {
-							// else check if we should use top card (PROB = game considered it as promising)
+							// else check if we should use top card
 							Card cardFromPit;
 							// Only the first valid matrix is tried.
 							List<Card> runCards = CardsMatrix.GetCardsListFromMatrix (matricesWithPit [0], manoWithPit, out cardFromPit);
@@ -129,7 +126,7 @@ namespace VelteVio.Scala40.AI {
 							// refused.
 							if (gameState.CurrentPlayer.Mano.Cards.Count - run.SelectedCards.Count < 1)
 								notOutOfCards = false;
-							if ((result == ActionValidity.True || result == ActionValidity.PROB) && notOutOfCards) {
+							if (result == ActionValidity.Ok && notOutOfCards) {
 								// we can and should make run with top pit card
 								// pickup first and play then
 								allActions.Add (new PickUp () {

@@ -26,14 +26,14 @@ namespace VelteVio.Scala40.AI
         {
             var phase = gameState.TurnPhase;
 
-            if (phase == TurnPhase.DRAW)
+            if (phase == TurnPhase.Draw)
             {           
                 yield return new Draw 
                 { 
                     PlayerId = gameState.CurrentPlayerId 
                 };
             }
-            else if (phase == TurnPhase.DISCARD)
+            else if (phase == TurnPhase.Play)
             {
                 // First() throws if no card in hand is a valid discard.
                 yield return gameState
@@ -50,7 +50,7 @@ namespace VelteVio.Scala40.AI
                             SelectedCard = card
                         }
                     })
-                    .Where(a => a.Action.Accept(ActionValidator, gameState) == ActionValidity.VALID)
+                    .Where(a => a.Action.Accept(ActionValidator, gameState) == ActionValidity.Ok)
                     .Select(a => a.Action)
                     .First();
             }

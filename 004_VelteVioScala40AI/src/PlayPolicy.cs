@@ -1,4 +1,3 @@
-using VelteVio.Scala40.DataModel;
 
 namespace VelteVio.Scala40.AI
 {

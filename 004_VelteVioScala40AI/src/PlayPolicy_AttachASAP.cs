@@ -106,10 +106,10 @@ namespace VelteVio.Scala40.AI
                                         continue;
                                     }
                                 }
-
-                                // last card has been added, outside of previous scope:
-                                selectedCards.RemoveAt(selectedCards.Count - 1);
                             }
+
+                            // last card has been added, outside of previous scope:
+                            selectedCards.RemoveAt(selectedCards.Count - 1);
                         }
 
                         // Nothing fitted this run, so nothing changes and the next run is tried.
@@ -397,7 +397,7 @@ namespace VelteVio.Scala40.AI
                                                     // The first proposed position can fail once the
                                                     // extra card is added. That position is then added
                                                     // to checkList, and a second position is asked for.
-                                                    if (this.parentBot.ActionValidator.Visit(testRun, gameState) != ActionValidity.OK)
+                                                    if (this.parentBot.ActionValidator.Visit(testRun, gameState) != ActionValidity.Ok)
                                                     {
                                                         // add missing card at the end, in case jolly must be positioned at the start
                                                         checkList.Add(jolReplacePosition);
@@ -416,7 +416,7 @@ namespace VelteVio.Scala40.AI
                                                         };
                                                     }
 
-                                                    if (this.parentBot.ActionValidator.Visit(testRun, gameState) == ActionValidity.OK)
+                                                    if (this.parentBot.ActionValidator.Visit(testRun, gameState) == ActionValidity.Ok)
                                                     {
                                                         retActions.Add(new MakeRun { PlayerId = gameState.CurrentPlayerId, SelectedCards = selectedCards, AttachTo = r, JokerReplaces = null });
                                                         retActions.Add(testRun);

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using VelteVio.Scala40.Entities;
 
 namespace VelteVio.Scala40.AI
 {
@@ -79,7 +78,7 @@ namespace VelteVio.Scala40.AI
 							cardsToBeUsed += intelligentOpeningRuns [i].Cards.Count;
 
 							// if runs are valid, let's add them
-							if (run.Accept (parentBot.ActionValidator, gameState) == ActionValidity.True)
+							if (run.Accept (parentBot.ActionValidator, gameState) == ActionValidity.Ok)
 								res.Add (run);
 							else {
 								lastException = new Scala40IAException ("[IA] One of the runs of the game is invalid!");

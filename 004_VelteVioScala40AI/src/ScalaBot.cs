@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VelteVio.Scala40.DataModel;
-using VelteVio.Scala40.Rules;
 
 namespace VelteVio.Scala40.AI
 {
@@ -180,7 +178,7 @@ namespace VelteVio.Scala40.AI
                             {
                                 // Debug
                                 for (int k = 0; k < actions.Count; k++)
-                                    Console.WriteLine("Returning action {0} for {1} ({2})", actions[k], gameState.CumulatedTurn, actions[k].Accept(ActionValidator, gameState) == ActionValidity.OK);
+                                    Console.WriteLine("Returning action {0} for {1} ({2})", actions[k], gameState.CumulatedTurn, actions[k].Accept(ActionValidator, gameState) == ActionValidity.Ok);
 
                                 return actions;
                             }
@@ -359,7 +357,7 @@ namespace VelteVio.Scala40.AI
         /// skillLevel is currently ignored, so every skill level gets the same fixed search depths
         /// and limits; unknown parameters give 0.
         /// </summary>
-        public static float GetVariableSkillParameters(SkillParameters para, float skillLevel)
+        public static float GetVariableSkillParameters(SkillParameters para, float skillLevel = 0)
         {
             switch(para)
             {
