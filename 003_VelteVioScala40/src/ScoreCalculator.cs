@@ -26,11 +26,10 @@ namespace VelteVio.Scala40
             if (!validity.Valid())
                 return 0;
             bool aceHigh = validity != RunValidity.ValidSequence;
-            var pivot = run.Cards.First(c => !c.Jolly);
             return run.Cards.Sum(c =>
             {
-                var card = !c.Jolly ? c : run.JokerReplacement ?? (validity == RunValidity.ValidGroup ? pivot : null);
-                if (card == null) return 0;
+                // A valid run has its joker's card filled in by the validator.
+                var card = c.Jolly ? run.JokerReplacement : c;
                 if (card.Rank == 1) return aceHigh ? 11 : 1;
                 return card.Rank >= 10 ? 10 : card.Rank;
             });

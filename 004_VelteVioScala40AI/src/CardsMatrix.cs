@@ -16,7 +16,7 @@ namespace VelteVio.Scala40.AI
         /// </summary>
         public static int[,] GetMatrixFromCardsList(List<Card> cards)
         {
-            // The last Suit name is left out, so the row count relies on JOKER being the final
+            // The last Suit name is left out, so the row count relies on Jolly being the final
             // enum member and the real suits being 0..n-2.
             int[,] matrix = new
             int[Enum.GetNames(typeof(Suit)).Length - 1,
