@@ -87,27 +87,22 @@ namespace VelteVio.Scala40
         public static IGameStateChange MakeRun(GameState gameState, IList<Card> cards, Run run)
         {
             var played = cards.ToList();
-            if (run != null)
-            {
-                int runId = run.Id;
-                return new GameStateChange(gs =>
-                {
-                    gs.CurrentPlayer.Mano.RemoveCards(played);
-                    gs.Giochi.Runs.First(r => r.Id == runId).Cards.AddRange(played);
-                });
-            }
+            RunId target = run;
             int newId = gameState.Giochi.Runs.Select(r => r.Id).DefaultIfEmpty(0).Max() + 1;
             return new GameStateChange(gs =>
             {
                 gs.CurrentPlayer.Mano.RemoveCards(played);
-                gs.Giochi.Runs.Add(new Run { Id = newId, Owner = gs.CurrentPlayerId, Cards = played.ToList() });
+                if (target != null)
+                    gs.Giochi.GetRun(target).Cards.AddRange(played);
+                else
+                    gs.Giochi.Runs.Add(new Run { Id = newId, Owner = gs.CurrentPlayerId, Cards = played.ToList() });
             });
         }
 
         public static IGameStateChange SetJokerReplaces(GameState gameState, Run run, Card card)
         {
-            int runId = run.Id;
-            return new GameStateChange(gs => gs.Giochi.Runs.First(r => r.Id == runId).JokerReplacement = card);
+            RunId target = run;
+            return new GameStateChange(gs => gs.Giochi.GetRun(target).JokerReplacement = card);
         }
 
         /// <summary>
@@ -116,11 +111,11 @@ namespace VelteVio.Scala40
         public static IGameStateChange PickUpJoker(GameState gameState, Run run, out Card pickedJoker)
         {
             var joker = run.Cards.First(c => c.Jolly);
-            int runId = run.Id;
+            RunId target = run;
             pickedJoker = joker;
             return new GameStateChange(gs =>
             {
-                gs.Giochi.Runs.First(r => r.Id == runId).Cards.Remove(joker);
+                gs.Giochi.GetRun(target).Cards.Remove(joker);
                 gs.CurrentPlayer.Mano.Cards.Add(joker);
             });
         }
