@@ -20,10 +20,10 @@ namespace VelteVio.Scala40
 					run.Cards.Sort(new GroupComparer(run.JokerReplacement, GetMissingSuit(run)));
 					break;
 				case RunValidity.ValidSequence:
-					run.Cards.Sort(new SequenceComparer(run.JokerReplacement, false, run.Cards.Count>=13));
+					run.Cards.Sort(new SequenceComparer(run.JokerReplacement, false, run.Cards.Count>=14));
 					break;
 				case RunValidity.ValidSequenceFromAce:
-					run.Cards.Sort(new SequenceComparer(run.JokerReplacement, true, run.Cards.Count >= 13));
+					run.Cards.Sort(new SequenceComparer(run.JokerReplacement, true, run.Cards.Count >= 14));
 					break;
 				default:
 					throw new InvalidRunException(validity.ToString());
@@ -104,8 +104,8 @@ namespace VelteVio.Scala40
 
 			protected override int DoCompare(Card x, Card y)
 			{
-				int cxr = (this.FullSequrence && x == this.JokerReplacement) ? 1 : (FromAce && x.Rank == 1) ? 14 : x.Rank;
-				int cyr = (this.FullSequrence && y == this.JokerReplacement) ? 1 : (FromAce && y.Rank == 1) ? 14 : y.Rank;
+				int cxr = (this.FullSequrence && x == this.JokerReplacement) ? 14 : (FromAce && x.Rank == 1) ? 14 : x.Rank;
+				int cyr = (this.FullSequrence && y == this.JokerReplacement) ? 14 : (FromAce && y.Rank == 1) ? 14 : y.Rank;
 				return cxr.CompareTo(cyr);
 			}
 		}

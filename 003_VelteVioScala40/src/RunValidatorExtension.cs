@@ -49,9 +49,8 @@ namespace VelteVio.Scala40
         {
             if (attachTo == null)
             {
-                // With no target run the cards must form a run on their own; the replacement card
-                // argument is not passed on here.
-                return CanMakeRun(validator, cards, out ambiguousJoker);
+                // With no target run the cards must form a run on their own.
+                return CanMakeRun(validator, cards, out ambiguousJoker, jokerReplacement);
             }
             // Either side may bring a joker, but not both; that combination is refused outright
             // without validating.

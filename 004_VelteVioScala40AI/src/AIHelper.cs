@@ -69,7 +69,7 @@ namespace VelteVio.Scala40.AI
             var matrixDicValue = new Dictionary<int, int>();
             var matrixValues = new Dictionary<int, List<int>>();
 
-            int maxValue = int.MinValue, secMaxValue = int.MinValue;
+            int maxValue = int.MinValue, secMaxValue = int.MinValue, thirdMaxValue = int.MinValue;
 
             if (matrix.Count > 0)
             {
@@ -80,11 +80,17 @@ namespace VelteVio.Scala40.AI
                     int value = CardsMatrix.GetMatrixValue(matrix[i]);
                     if (value > maxValue)
                     {
+                        thirdMaxValue = secMaxValue;
                         secMaxValue = maxValue;
                         maxValue = value;
                     }
                     else if (value > secMaxValue)
+                    {
+                        thirdMaxValue = secMaxValue;
                         secMaxValue = value;
+                    }
+                    else if (value > thirdMaxValue)
+                        thirdMaxValue = value;
                     if (matrixDicValue.ContainsKey(value))
                         matrixDicValue[value]++;
                     else matrixDicValue[value] = 1;
@@ -106,12 +112,15 @@ namespace VelteVio.Scala40.AI
                             }
                     }
                 }
-                // Rough upper bound from the counts of the two highest values. If even this falls
+                // Rough upper bound from the counts of the three highest values. If even this falls
                 // below minValue, the pair and triple search is skipped.
                 var r = matrixDicValue[maxValue] * maxValue;
 
                 if (secMaxValue != int.MinValue && secMaxValue != maxValue)
                     r += matrixDicValue[secMaxValue] * secMaxValue;
+
+                if (thirdMaxValue != int.MinValue && thirdMaxValue != secMaxValue && thirdMaxValue != maxValue)
+                    r += matrixDicValue[thirdMaxValue] * thirdMaxValue;
 
                 if (r < minValue)
                 {
@@ -192,6 +201,8 @@ namespace VelteVio.Scala40.AI
             if (searchDepth >= 3 && hand.Count > 9 && topValue != null)
             {
                 AILogger.Log("Trying to find runs of depth 3");
+                // Each triple is tried once, whichever of its stored pairs reaches it first.
+                var triplesTried = new HashSet<long>();
 
                 foreach (var pair in topValue)
                 {
@@ -199,14 +210,14 @@ namespace VelteVio.Scala40.AI
                     int runIndexB = pair.Key % 1000;
                     AILogger.Log("Prev score {0},{1} = {2}", runIndexA, runIndexB, pair.Value);
                     for (int p = 0; p < matrix.Count; p++)
-                        if (p != runIndexA && p != runIndexB)
+                        if (p != runIndexA && p != runIndexB && triplesTried.Add(new[] { runIndexA, runIndexB, p }.OrderBy(x => x).Aggregate(0L, (k, x) => k * 1000 + x)))
                         {
                             bool isThirdRunCompatible = true;
                             isThirdRunCompatible = CardsMatrix.AreRunsCompatible(
                                 CardsMatrix.GetMatrixFromCardsList(hand), 
                                 matrix[p],
                                 CardsMatrix.OpMAX(matrix[runIndexA], matrix[runIndexB]),
-                                Math.Max(jollyCount - currentValue, 0));
+                                jollyCount);
                             if (isThirdRunCompatible)
                             {
                                 int totalValueFor3 = CardsMatrix.GetMatrixValue(matrix[runIndexA]) + CardsMatrix.GetMatrixValue(matrix[runIndexB]) + CardsMatrix.GetMatrixValue(matrix[p]);

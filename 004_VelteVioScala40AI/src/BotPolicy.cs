@@ -116,10 +116,19 @@ namespace VelteVio.Scala40.AI
         {
             lastException = null;
 
-            List<GameAction> retVal = Evaluate_Internal(gameState, prevAction);
+            List<GameAction> retVal = null;
+            try
+            {
+                retVal = Evaluate_Internal(gameState, prevAction);
 
-            if (retVal == null && fallbackPolicy != null)
-                retVal = fallbackPolicy.Evaluate_Internal(gameState, prevAction);
+                if (retVal == null && fallbackPolicy != null)
+                    retVal = fallbackPolicy.Evaluate_Internal(gameState, prevAction);
+            }
+            catch (Exception e) when (Scala40AIConfig.CatchReasoningExceptions || Scala40AIConfig.failureHandling != Scala40AIConfig.ReasoningFailureHandling.ThrowException)
+            {
+                // A reasoning failure is handled below like a policy that found nothing.
+                lastException = new Scala40IAException(e.Message, e);
+            }
 
             // Handle failures according to settings
             if (retVal == null)

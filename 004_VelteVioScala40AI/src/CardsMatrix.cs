@@ -100,9 +100,7 @@ namespace VelteVio.Scala40.AI
                                         card.Suit == (Suit)suit);
                                 var jokerList =
                                     cardsSet.Where(card =>
-                                    card.Rank == cardRank %
-                                    (matrix.GetLength(1) - 1) + 1 &&
-                                        card.Suit == (Suit)suit).ToList();
+                                    card.Jolly).ToList();
                                 if (searchedCard != null && jokerList != null &&
                                     jokerList.Count == 1)
                                 {

@@ -66,7 +66,7 @@ namespace VelteVio.Scala40.AI {
 					if (listOfOpeningRuns != null && listOfOpeningRuns.Count > 0) {
 						canOpenWithPick = true;
 					}
-					Console.WriteLine (listOfOpeningRuns.Count);
+					Console.WriteLine (listOfOpeningRuns?.Count);
 				}
 
 				// if we cannot do anything with pit card, return null

@@ -165,7 +165,7 @@ namespace VelteVio.Scala40.AI
                                 {
                                     // we are picking up a jolly:
                                     // this is fine only if we are not closing, or if we are going to close next turn by releasing the jolly
-                                    if (cardsToAttach.Count - selectedCards.Count == 1)
+                                    if (cardsToAttach.Count == 1)
                                     {
                                         // player is about to close:
                                         attachConditionMatches = true;
@@ -424,6 +424,7 @@ namespace VelteVio.Scala40.AI
                                                         AILogger.Log("Attaching jolly {0} to run {1} and going for closure! ", jolReplacement, gameState.Giochi.Runs[i]);
                                                         return retActions;
                                                     }
+                                                    jollyPivotSuccedeed = false;
                                                 }
                                             }
                                         }

@@ -37,7 +37,7 @@ namespace VelteVio.Scala40.AI
 					if (listOfOpeningRuns != null && listOfOpeningRuns.Count > 0) {
 						canOpen = true;
 					}
-					System.Console.Out.WriteLine ("Can open {0}opening runs count {1}", canOpen, listOfOpeningRuns.Count);
+					System.Console.Out.WriteLine ("Can open {0}opening runs count {1}", canOpen, listOfOpeningRuns?.Count);
 
 					List<GameAction> res = null;
 					if (canOpen) {
@@ -87,7 +87,7 @@ namespace VelteVio.Scala40.AI
 						}
 
 						// while turn = 1 (cumulatedTurn <= playerCount), don't close:
-						if (cumulatedTurnsToPlayer == 1 && cardsToBeUsed == gameState.CurrentPlayer.Mano.Cards.Count - 1)
+						if (cumulatedTurnsToPlayer == 0 && cardsToBeUsed == gameState.CurrentPlayer.Mano.Cards.Count - 1)
 						{
 							AILogger.Log ("Cannot close in first turn!");
 							return null;

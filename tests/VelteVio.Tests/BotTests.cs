@@ -74,6 +74,26 @@ namespace VelteVio.Tests
         }
 
         [Fact]
+        public void ScalaBotOpensToCloseOnlyAfterTheFirstRound()
+        {
+            foreach (var turn in new[] { 1, 3 })
+            {
+                var game = new Game();
+                var state = game.State;
+                state.CumulatedTurn = turn;
+                game.SetHand(0, C(2, Suit.Quadri), C(3, Suit.Quadri), C(4, Suit.Quadri), C(5, Suit.Quadri), C(6, Suit.Quadri),
+                    C(2, Suit.Fiori), C(3, Suit.Fiori), C(4, Suit.Fiori), C(5, Suit.Fiori), C(6, Suit.Fiori), C(1, Suit.Cuori), C(2, Suit.Cuori), C(3, Suit.Cuori));
+                game.Place(state.Mazzo.Cards, C(13, Suit.Picche));
+                game.Play(new Draw());
+                var bot = new ScalaBot(state.Players[0], game.RunValidator, game.Local);
+                // In the first round opening with all cards but one would leave a closing discard.
+                Turn(game, bot);
+                Assert.Equal(turn > 1, state.Players[0].Aperto);
+                Assert.Equal(turn > 1 ? 1 : 13, state.Players[0].Mano.Cards.Count);
+            }
+        }
+
+        [Fact]
         public void FallbackBotsDrawAndDiscard()
         {
             var game = new Game();
@@ -114,6 +134,20 @@ namespace VelteVio.Tests
             Scala40AIConfig.failureHandling = Scala40AIConfig.ReasoningFailureHandling.ThrowException;
             var error = Assert.Throws<Scala40IAException>(() => policy.Evaluate(game.State));
             Assert.Contains("empty deck", error.Message);
+
+            // A policy whose reasoning throws fails the same way.
+            var broken = new BrokenPolicy(new ScalaBot(game.State.Players[0], game.RunValidator, game.Local));
+            Assert.IsType<InvalidOperationException>(Assert.Throws<Scala40IAException>(() => broken.Evaluate(game.State)).InnerException.InnerException);
+            Scala40AIConfig.CatchReasoningExceptions = false;
+            Assert.Throws<InvalidOperationException>(() => broken.Evaluate(game.State));
+            Scala40AIConfig.failureHandling = Scala40AIConfig.ReasoningFailureHandling.EmptyList;
+            Assert.Empty(broken.Evaluate(game.State));
+        }
+
+        class BrokenPolicy : DrawPolicy
+        {
+            public BrokenPolicy(ScalaBot bot) : base(bot) { }
+            protected override List<GameAction> Evaluate_Internal(GameState gameState, List<GameAction> prevActions = null) => throw new InvalidOperationException();
         }
 
         static List<List<Card>> Runs(params Card[] hand)
@@ -135,6 +169,26 @@ namespace VelteVio.Tests
             var withJoker = Runs(C(4, Suit.Cuori), C(6, Suit.Cuori), C(9, Suit.Fiori), C(9, Suit.Quadri), Joker());
             Assert.Contains(withJoker, r => r.SequenceEqual(new[] { C(4, Suit.Cuori), Joker(), C(6, Suit.Cuori) }));
             Assert.Contains(withJoker, r => r.Count == 3 && r.Contains(C(9, Suit.Fiori)) && r.Contains(C(9, Suit.Quadri)) && r.Contains(Joker()));
+
+            // A cell counting two copies takes the second from a joker.
+            Card replaced;
+            var twice = CardsMatrix.GetMatrixFromCardsList(new List<Card> { C(7, Suit.Cuori), C(7, Suit.Cuori, 1) });
+            Assert.Equal(new[] { C(7, Suit.Cuori), Joker() }, CardsMatrix.GetCardsListFromMatrix(twice, new List<Card> { C(7, Suit.Cuori), Joker() }, out replaced));
+        }
+
+        [Fact]
+        public void OpeningRunsAreSearchedUpToThreeRuns()
+        {
+            var game = new Game();
+            // Three runs of 18, 15 and 9 points open only together.
+            var three = new List<Card> { C(5, Suit.Cuori), C(6, Suit.Cuori), C(7, Suit.Cuori), C(4, Suit.Picche), C(5, Suit.Picche), C(6, Suit.Picche),
+                C(2, Suit.Fiori), C(3, Suit.Fiori), C(4, Suit.Fiori), C(10, Suit.Quadri), C(13, Suit.Quadri) };
+            Assert.Equal(3, Assert.Single(AIHelper.GetOpeningRuns(three, 3, 1000, game.State, game.RunValidator)).Count);
+
+            // A joker used by pairs that already reach 40 is still there for a third run.
+            var withJoker = new List<Card> { C(3, Suit.Quadri), C(3, Suit.Fiori), C(3, Suit.Picche), C(7, Suit.Picche), C(8, Suit.Picche), C(9, Suit.Picche),
+                C(8, Suit.Quadri), C(9, Suit.Quadri), Joker(), C(5, Suit.Cuori), C(13, Suit.Fiori) };
+            Assert.Contains(AIHelper.GetOpeningRuns(withJoker, 3, 1000, game.State, game.RunValidator), c => c.Count == 3 && c.Any(r => r.Cards.Contains(Joker())));
         }
     }
 }

@@ -57,6 +57,7 @@ namespace VelteVio.Tests
             Assert.False(validator.CanMakeRun(new[] { C(9, Suit.Cuori), C(9, Suit.Fiori), Joker() }, out ambiguous));
             Assert.True(ambiguous);
             Assert.True(validator.CanMakeRun(new[] { C(9, Suit.Cuori), C(9, Suit.Fiori), Joker() }, out ambiguous, C(9, Suit.Picche)));
+            Assert.True(validator.CanAttach(new[] { C(9, Suit.Cuori), C(9, Suit.Fiori), Joker() }, null, out ambiguous, C(9, Suit.Picche)));
             Assert.False(validator.CanMakeRun(new[] { C(9, Suit.Cuori), C(2, Suit.Fiori), C(5, Suit.Fiori) }, out ambiguous));
             Assert.False(ambiguous);
 
@@ -83,6 +84,14 @@ namespace VelteVio.Tests
             var high = R(C(1, Suit.Cuori), C(13, Suit.Cuori), C(12, Suit.Cuori));
             sorter.Sort(high);
             Assert.Equal(new[] { 12, 13, 1 }, high.Cards.Select(c => c.Rank));
+
+            // A joker in the middle of 13 cards keeps its place; in all 14 it is the ace after the king.
+            var thirteen = R(Enumerable.Range(1, 13).Where(r => r != 6).Select(r => C(r, Suit.Cuori)).Reverse().Append(Joker()).ToArray());
+            sorter.Sort(thirteen);
+            Assert.Equal(Joker(), thirteen.Cards[5]);
+            var fourteen = R(Enumerable.Range(1, 13).Select(r => C(r, Suit.Cuori)).Prepend(Joker()).ToArray());
+            sorter.Sort(fourteen);
+            Assert.Equal(Joker(), fourteen.Cards.Last());
             Assert.Throws<InvalidRunException>(() => sorter.Sort(R(C(1, Suit.Cuori), C(5, Suit.Cuori), C(9, Suit.Cuori))));
         }
 
