@@ -80,7 +80,7 @@ namespace VelteVio.Scala40
 				GameStateChange.PickUpTopWaste(gameState, out pickedCard),
 				GameStateChange.MustPlayWaste(gameState, pickedCard),
 				GameStateChange.SetTurnPhase(gameState, TurnPhase.Play)
-			}; ;
+			};
 		}
 
 		public StateChangeBuilder Visit(MakeRun action, GameState gameState)

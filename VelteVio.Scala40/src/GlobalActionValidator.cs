@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 
 namespace VelteVio.Scala40
 {
@@ -63,17 +62,17 @@ namespace VelteVio.Scala40
         private ActionValidity CheckSingleAction(GameAction action, GameState gameState)
         {
             // The local check runs on the real state; if it fails, nothing is cloned or executed.
-            var result = action.Accept((IActionVisitor<GameState, ActionValidity>)LocalValidator, gameState);
+            var result = action.Accept(LocalValidator, gameState);
             if (result != ActionValidity.Ok) return result;
 
             // Changes are applied to the clone only, so the caller's state is never altered by
             // validation.
             gameState = GameStateCloner(gameState);
-            foreach (var change in action.Accept((IActionVisitor<GameState, IEnumerable<IGameStateChange>>)ActionExecutor, gameState))
+            foreach (var change in action.Accept(ActionExecutor, gameState))
             {
                 change.Apply(gameState);
             }
-            return action.Accept((IActionVisitor<GameState, ActionValidity>)FutureValidator, gameState);
+            return action.Accept(FutureValidator, gameState);
         }
 
         public ActionValidity Visit(CompositeAction action, GameState gameState)
@@ -83,9 +82,9 @@ namespace VelteVio.Scala40
             var modState = GameStateCloner(gameState);
             foreach (var localAction in action.Actions)
             {
-                var result = localAction.Accept((IActionVisitor<GameState, ActionValidity>)LocalValidator, modState);
+                var result = localAction.Accept(LocalValidator, modState);
                 if (result != ActionValidity.Ok) return result;
-                foreach (var change in localAction.Accept((IActionVisitor<GameState, IEnumerable<IGameStateChange>>)ActionExecutor, modState))
+                foreach (var change in localAction.Accept(ActionExecutor, modState))
                 {
                     change.Apply(modState);
                 }
@@ -94,7 +93,7 @@ namespace VelteVio.Scala40
             // combined state rather than on its own intermediate one.
             foreach (var localAction in action.Actions)
             {
-                var result = localAction.Accept((IActionVisitor<GameState, ActionValidity>)FutureValidator, modState);
+                var result = localAction.Accept(FutureValidator, modState);
                 // The first failing step's result is returned and the remaining steps are not
                 // checked.
                 if (result != ActionValidity.Ok) return result;
