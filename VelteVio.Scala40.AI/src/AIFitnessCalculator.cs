@@ -356,14 +356,14 @@ namespace VelteVio.Scala40.AI
                             rank + 1 < matrixAttach.GetLength(1) && matrixAttach[(int) attachToRun.Cards[0].Suit, rank + 1] > 0)
                         {
                             bool forbidden = false;
-                            int forbiddenRank = rank + 1;
-                            if (forbiddenRank >= 14)
-                                forbiddenRank = 1;
+                            int positionRank = rank + 1;
+                            if (positionRank >= 14)
+                                positionRank = 1;
                             if (forbiddenPositions != null)
                             {
                                 foreach (Card forbiddenPosition in forbiddenPositions)
                                 {
-                                    if (forbiddenPosition.Rank == forbiddenRank &&
+                                    if (forbiddenPosition.Rank == positionRank &&
                                         forbiddenPosition.Suit == attachToRun.Cards[0].Suit)
                                         forbidden = true;
                                 }
@@ -371,7 +371,7 @@ namespace VelteVio.Scala40.AI
                             if (!forbidden)
                             {
                                 Console.WriteLine("found left " + Card.Get(rank + 1, attachToRun.Cards[0].Suit, 0));
-                                possiblePositionCards.Add(Card.Get(forbiddenRank, attachToRun.Cards[0].Suit, 0));
+                                possiblePositionCards.Add(Card.Get(positionRank, attachToRun.Cards[0].Suit, 0));
                                 foundLeft = true;
                             }
                         }
@@ -382,22 +382,22 @@ namespace VelteVio.Scala40.AI
                             rank - 1 >= 0 && matrixAttach[(int)attachToRun.Cards[0].Suit, rank - 1] > 0)
                         {
                             bool forbidden = false;
-                            int forbiddenRank = rank + 1;
-                            if (forbiddenRank >= 14)
-                                forbiddenRank = 1;
+                            int positionRank = rank + 1;
+                            if (positionRank >= 14)
+                                positionRank = 1;
                             if (forbiddenPositions != null)
                             {
                                 foreach (Card forbiddenPosition in forbiddenPositions)
                                 {
-                                    if (forbiddenPosition.Rank == forbiddenRank &&
+                                    if (forbiddenPosition.Rank == positionRank &&
                                         forbiddenPosition.Suit == attachToRun.Cards[0].Suit)
                                         forbidden = true;
                                 }
                             }
                             if (!forbidden)
                             {
-                                Console.WriteLine("found right " + Card.Get(forbiddenRank, attachToRun.Cards[0].Suit, 0));
-                                possiblePositionCards.Add(Card.Get(forbiddenRank, attachToRun.Cards[0].Suit, 0));
+                                Console.WriteLine("found right " + Card.Get(positionRank, attachToRun.Cards[0].Suit, 0));
+                                possiblePositionCards.Add(Card.Get(positionRank, attachToRun.Cards[0].Suit, 0));
                                 foundRight = true;
                             }
                         }

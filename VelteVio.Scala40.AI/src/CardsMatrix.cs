@@ -85,13 +85,13 @@ namespace VelteVio.Scala40.AI
                             }
                             break;
                         case 2:
-                            List<Card> jokers =
+                            List<Card> copies =
                                 cardsSet.Where(card
                             => card.Rank == cardRank %
                                 (matrix.GetLength(1) - 1) + 1 &&
                                     card.Suit == (Suit)suit).ToList();
-                            if (jokers.Count == 2)
-                                cards.AddRange(jokers);
+                            if (copies.Count == 2)
+                                cards.AddRange(copies);
                             else
                             { // the searched 2 cards are hidden by the 2 jokers
                                 searchedCard = cardsSet.FirstOrDefault(card

@@ -9,7 +9,7 @@ namespace VelteVio.Scala40.AI
         public DiscardPolicy_SmartDiscard(ScalaBot parentBot, DiscardPolicy fallbackPolicy = null) : base(parentBot,fallbackPolicy) { }
         protected override List<GameAction> Evaluate_Internal(GameState gameState, List<GameAction> prevActions = null)
         {
-            List<Card> idsToDrop = new List<Card>();
+            List<Card> cardsToDrop = new List<Card>();
 
             // Cards in runs already being laid down this turn are excluded from discard
             // candidates, each card once even if several actions share it.
@@ -17,18 +17,18 @@ namespace VelteVio.Scala40.AI
                 foreach (GameAction action in prevActions)
                     if (action is MakeRun)
                         for (int i = 0; i < (action as MakeRun).SelectedCards.Count; i++)
-                            if (!idsToDrop.Contains((action as MakeRun).SelectedCards[i]))
-                                idsToDrop.Add((action as MakeRun).SelectedCards[i]);
+                            if (!cardsToDrop.Contains((action as MakeRun).SelectedCards[i]))
+                                cardsToDrop.Add((action as MakeRun).SelectedCards[i]);
 
-            List<Card> remainingCards = AIHelper.GetRemainingHand(gameState.CurrentPlayer, idsToDrop).Cards;
+            List<Card> remainingCards = AIHelper.GetRemainingHand(gameState.CurrentPlayer, cardsToDrop).Cards;
 
-            AILogger.Log("SmartDiscard Evaluate Internal {0} with remaining hand {1}", gameState.CurrentPlayer.Mano, AIHelper.GetRemainingHand(gameState.CurrentPlayer, idsToDrop));
+            AILogger.Log("SmartDiscard Evaluate Internal {0} with remaining hand {1}", gameState.CurrentPlayer.Mano, AIHelper.GetRemainingHand(gameState.CurrentPlayer, cardsToDrop));
 
             // More than one card left: score the candidates. Exactly one: discard it. None: report
             // an error.
             if (remainingCards.Count > 1)
             {
-                bool canAttach = false;
+                bool cannotAttach = false;
 
                 Card[] BestCards = new Card[3];
 
@@ -53,11 +53,10 @@ namespace VelteVio.Scala40.AI
                     {
                         Card currentCard = remainingCards[i];
 
-                        // True here means the card cannot join any run on the table; only such
-                        // cards are candidates.
-                        canAttach = !AIHelper.CanAttach(currentCard, gameState.Giochi.Runs, parentBot.RunValidator);
+                        // Only cards that cannot join any run on the table are candidates.
+                        cannotAttach = !AIHelper.CanAttach(currentCard, gameState.Giochi.Runs, parentBot.RunValidator);
 
-                        if (canAttach)
+                        if (cannotAttach)
                         {
                             BestCardsUsefulness[i] = AIFitnessCalculator.CalculateUsefulnessForMe_CardInHand(currentCard, gameState);
 
@@ -85,25 +84,25 @@ namespace VelteVio.Scala40.AI
                     minUsefulness = localMinU;
                 }
 
-                // Picks the lowest-scored candidate. t defaults to 0, so if no candidate was found
-                // BestCards[0] is null and null is returned.
-                float s = float.MaxValue;
-                int t = 0;
+                // Picks the lowest-scored candidate. bestIndex defaults to 0, so if no candidate
+                // was found BestCards[0] is null and null is returned.
+                float lowestUsefulness = float.MaxValue;
+                int bestIndex = 0;
 
                 for (int i = 0; i < BestCards.Length; i++)
                     if (idxs[i] != -1)
-                        if (BestCardsUsefulness[idxs[i]] < s)
+                        if (BestCardsUsefulness[idxs[i]] < lowestUsefulness)
                         {
-                            s = BestCardsUsefulness[idxs[i]];
-                            t = i;
+                            lowestUsefulness = BestCardsUsefulness[idxs[i]];
+                            bestIndex = i;
                         }
 
-                if (BestCards[t] != null)
+                if (BestCards[bestIndex] != null)
                 {
                     Discard action = new Discard
                     {
                         PlayerId = gameState.CurrentPlayerId,
-                        SelectedCard = BestCards[t]
+                        SelectedCard = BestCards[bestIndex]
                     };
 
                     // A discard the validator rejects yields null.

@@ -113,12 +113,12 @@ namespace VelteVio.Scala40.AI
                         // Nothing fitted this run, so nothing changes and the next run is tried.
                         if (cardsPickedIdx > 0)
                         {
-                            Card jolReplacement = null;
+                            Card freedJolly = null;
                             bool jollyWasPickedUp = false;
 
 
                             // If a selected card has the rank and suit of the card the run's jolly
-                            // stands for, attaching it frees that jolly. jolReplacement then holds
+                            // stands for, attaching it frees that jolly. freedJolly then holds
                             // that jolly, which lands back in hand.
                             if (r.JokerReplacement != null)
                             {
@@ -130,7 +130,7 @@ namespace VelteVio.Scala40.AI
                                         for (int j = 0; j < r.Cards.Count; j++)
                                         {
                                             if (r.Cards[j].Jolly)
-                                                jolReplacement = r.Cards[j];
+                                                freedJolly = r.Cards[j];
                                         }
                                     }
                                 }
@@ -152,7 +152,7 @@ namespace VelteVio.Scala40.AI
                             }
 
                             // No jolly comes back to hand, so a plain attach is enough.
-                            if (jolReplacement == null)
+                            if (freedJolly == null)
                             {
                                 bool attachConditionMatches = false;
 
@@ -216,7 +216,7 @@ namespace VelteVio.Scala40.AI
                             {
                                 // A freed jolly must be placed in the same turn, so it is not left
                                 // in hand. The branches below try that in order of preference.
-                                AILogger.Log("Picked Up jolly, it is needed to drop it immediately {0} {1} ", jolReplacement, avoidJollysPickup);
+                                AILogger.Log("Picked Up jolly, it is needed to drop it immediately {0} {1} ", freedJolly, avoidJollysPickup);
                             }
 
                             // with Jolly replacements:
@@ -232,7 +232,7 @@ namespace VelteVio.Scala40.AI
                                     Card jolly = null;
                                     List<Card> cards2MakeRun = new List<Card>(cardsToAttach);
                                     // simulate it is needed to discard jolly with the run:
-                                    cards2MakeRun.Add(jolReplacement);
+                                    cards2MakeRun.Add(freedJolly);
 
                                     // jolly comes back non-null only when the matrix used the
                                     // freed jolly to fill a gap. That filled card becomes
@@ -279,10 +279,10 @@ namespace VelteVio.Scala40.AI
                                     AILogger.Log("Trying final jolly pivot move...");
                                     for (int i = 0; !jollyPivotSuccedeed && i < gameState.Giochi.Runs.Count; i++)
                                     {
-                                        AILogger.Log("Can attach jolly {0} to run {1}? {2}", jolReplacement, gameState.Giochi.Runs[i],
-                                            parentBot.RunValidator.CanAttach(new List<Card>() { jolReplacement }, gameState.Giochi.Runs[i]));
+                                        AILogger.Log("Can attach jolly {0} to run {1}? {2}", freedJolly, gameState.Giochi.Runs[i],
+                                            parentBot.RunValidator.CanAttach(new List<Card>() { freedJolly }, gameState.Giochi.Runs[i]));
 
-                                        if (parentBot.RunValidator.CanAttach(new List<Card>() { jolReplacement }, gameState.Giochi.Runs[i]))
+                                        if (parentBot.RunValidator.CanAttach(new List<Card>() { freedJolly }, gameState.Giochi.Runs[i]))
                                         {
                                             // we can attach the jolly to this run:
                                             // check if this keeps the validity of moves to place with this move:
@@ -306,7 +306,7 @@ namespace VelteVio.Scala40.AI
                                                     List<Card> newCards = new List<Card>(gameState.Giochi.Runs[i].Cards);
                                                     newCards.AddRange(ac.SelectedCards);
                                                     
-                                                    if (!(parentBot.RunValidator.CanAttach(new List<Card>() { jolReplacement }, new Run() { Cards = newCards })))
+                                                    if (!(parentBot.RunValidator.CanAttach(new List<Card>() { freedJolly }, new Run() { Cards = newCards })))
                                                     {
                                                         // cannot select anything more than jolReplacements in this
                                                         // run!... Therefore there is no way trying to put the jolly with
@@ -321,13 +321,13 @@ namespace VelteVio.Scala40.AI
                                                 // Freeing the jolly has to come before re-placing
                                                 // it.
                                                 retActions.Add(new MakeRun { PlayerId = gameState.CurrentPlayerId, SelectedCards = selectedCards, AttachTo = r, JokerReplaces = null });
-                                                retActions.Add(new MakeRun { PlayerId = gameState.CurrentPlayerId, SelectedCards = new List<Card>() { jolReplacement },
+                                                retActions.Add(new MakeRun { PlayerId = gameState.CurrentPlayerId, SelectedCards = new List<Card>() { freedJolly },
                                                     AttachTo = gameState.Giochi.Runs[i],
                                                     JokerReplaces = AIFitnessCalculator.GetBestJokerPosition_AttachToRun(gameState.Giochi.Runs[i],
                                                                                                                             parentBot.RunValidator,
                                                                                                                             gameState, checkList) });
 
-                                                AILogger.Log("Attaching jolly {0} to run {1} and going for closure! ", jolReplacement, gameState.Giochi.Runs[i]);
+                                                AILogger.Log("Attaching jolly {0} to run {1} and going for closure! ", freedJolly, gameState.Giochi.Runs[i]);
                                                 return retActions;
                                             }
 
@@ -347,10 +347,10 @@ namespace VelteVio.Scala40.AI
                                         // try matching with all the remaining cards:
                                         foreach (Card c in cardsToAttach)
                                         {
-                                            AILogger.Log("Can attach jolly {0} and card {3} to run {1}? {2}", jolReplacement, gameState.Giochi.Runs[i],
-                                                 parentBot.RunValidator.CanAttach(new List<Card>() { jolReplacement, c }, gameState.Giochi.Runs[i]), c);
+                                            AILogger.Log("Can attach jolly {0} and card {3} to run {1}? {2}", freedJolly, gameState.Giochi.Runs[i],
+                                                 parentBot.RunValidator.CanAttach(new List<Card>() { freedJolly, c }, gameState.Giochi.Runs[i]), c);
 
-                                            if (parentBot.RunValidator.CanAttach(new List<Card>() { jolReplacement, c }, gameState.Giochi.Runs[i]))
+                                            if (parentBot.RunValidator.CanAttach(new List<Card>() { freedJolly, c }, gameState.Giochi.Runs[i]))
                                             {
                                                 jollyPivotSuccedeed = true;
 
@@ -370,7 +370,7 @@ namespace VelteVio.Scala40.AI
                                                         List<Card> newCards = new List<Card>(gameState.Giochi.Runs[i].Cards);
                                                         newCards.AddRange(ac.SelectedCards);
 
-                                                        if (!(parentBot.RunValidator.CanAttach(new List<Card>() { jolReplacement, c }, new Run() { Cards = newCards })))
+                                                        if (!(parentBot.RunValidator.CanAttach(new List<Card>() { freedJolly, c }, new Run() { Cards = newCards })))
                                                         {
                                                             // cannot select anything more than jolReplacements in this
                                                             // run!... Therefore there is no way trying to put the jolly with
@@ -388,7 +388,7 @@ namespace VelteVio.Scala40.AI
                                                                                                                 parentBot.RunValidator,
                                                                                                                 gameState, checkList);
 
-                                                    MakeRun testRun = new MakeRun { PlayerId = gameState.CurrentPlayerId, SelectedCards = new List<Card>() { jolReplacement, c},
+                                                    MakeRun testRun = new MakeRun { PlayerId = gameState.CurrentPlayerId, SelectedCards = new List<Card>() { freedJolly, c},
                                                         AttachTo = gameState.Giochi.Runs[i],
                                                         JokerReplaces = jolReplacePosition };
 
@@ -408,7 +408,7 @@ namespace VelteVio.Scala40.AI
                                                         testRun = new MakeRun
                                                         {
                                                             PlayerId = gameState.CurrentPlayerId,
-                                                            SelectedCards = new List<Card>() { jolReplacement, c },
+                                                            SelectedCards = new List<Card>() { freedJolly, c },
                                                             AttachTo = gameState.Giochi.Runs[i],
                                                             JokerReplaces = jolReplacePosition
                                                         };
@@ -419,7 +419,7 @@ namespace VelteVio.Scala40.AI
                                                         retActions.Add(new MakeRun { PlayerId = gameState.CurrentPlayerId, SelectedCards = selectedCards, AttachTo = r, JokerReplaces = null });
                                                         retActions.Add(testRun);
 
-                                                        AILogger.Log("Attaching jolly {0} to run {1} and going for closure! ", jolReplacement, gameState.Giochi.Runs[i]);
+                                                        AILogger.Log("Attaching jolly {0} to run {1} and going for closure! ", freedJolly, gameState.Giochi.Runs[i]);
                                                         return retActions;
                                                     }
                                                     jollyPivotSuccedeed = false;
@@ -434,7 +434,7 @@ namespace VelteVio.Scala40.AI
                                 // Last resort: place the jolly on the first run where it fits.
                                 foreach (Run r2 in gameState.Giochi.Runs)
                                 {
-                                    if (parentBot.RunValidator.CanAttach(new List<Card>() { jolReplacement }, r2))
+                                    if (parentBot.RunValidator.CanAttach(new List<Card>() { freedJolly }, r2))
                                     {
                                         if (matrix == null)
                                         {
@@ -458,7 +458,7 @@ namespace VelteVio.Scala40.AI
                                         if (matrix[(int)jolReplacePosition.Suit, jolReplacePosition.Rank - 1] >= 2)
                                         {
                                             retActions.Add(new MakeRun { PlayerId = gameState.CurrentPlayerId, SelectedCards = selectedCards, AttachTo = r, JokerReplaces = null });
-                                            retActions.Add(new MakeRun { PlayerId = gameState.CurrentPlayerId, SelectedCards = new List<Card>() { jolReplacement },
+                                            retActions.Add(new MakeRun { PlayerId = gameState.CurrentPlayerId, SelectedCards = new List<Card>() { freedJolly },
                                                 AttachTo = r2,
                                                 JokerReplaces = jolReplacePosition });
 
