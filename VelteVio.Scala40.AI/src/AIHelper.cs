@@ -138,8 +138,7 @@ namespace VelteVio.Scala40.AI
                         Card j;
                         Console.WriteLine("RUN A: " + new Run { Cards = CardsMatrix.GetCardsListFromMatrix(matrix[m1Index], hand, out j), JokerReplacement = null});
                         Console.WriteLine("RUN B: " + new Run { Cards = CardsMatrix.GetCardsListFromMatrix(matrix[m2index], hand, out j), JokerReplacement = null });
-                        bool areCompatible = true;
-                        areCompatible = CardsMatrix.AreRunsCompatible(CardsMatrix.GetMatrixFromCardsList(hand), matrix[m1Index], matrix[m2index], jollyCount);
+                        bool areCompatible = CardsMatrix.AreRunsCompatible(CardsMatrix.GetMatrixFromCardsList(hand), matrix[m1Index], matrix[m2index], jollyCount);
                         if (areCompatible)
                         {
                             int totalValueFor2 = CardsMatrix.GetMatrixValue(matrix[m1Index]) + CardsMatrix.GetMatrixValue(matrix[m2index]);
@@ -212,8 +211,7 @@ namespace VelteVio.Scala40.AI
                     for (int p = 0; p < matrix.Count; p++)
                         if (p != runIndexA && p != runIndexB && triplesTried.Add(new[] { runIndexA, runIndexB, p }.OrderBy(x => x).Aggregate(0L, (k, x) => k * 1000 + x)))
                         {
-                            bool isThirdRunCompatible = true;
-                            isThirdRunCompatible = CardsMatrix.AreRunsCompatible(
+                            bool isThirdRunCompatible = CardsMatrix.AreRunsCompatible(
                                 CardsMatrix.GetMatrixFromCardsList(hand), 
                                 matrix[p],
                                 CardsMatrix.OpMAX(matrix[runIndexA], matrix[runIndexB]),

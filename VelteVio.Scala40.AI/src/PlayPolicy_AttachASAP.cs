@@ -52,9 +52,7 @@ namespace VelteVio.Scala40.AI
                         }
                     }
 
-                    List<GameAction> retActions = null;
-
-                    retActions = new List<GameAction>();
+                    List<GameAction> retActions = new List<GameAction>();
 
                     // Create a copy of cards to work with:
                     List<Card> cardsToAttach = new List<Card>(gameState.CurrentPlayer.Mano.Cards);

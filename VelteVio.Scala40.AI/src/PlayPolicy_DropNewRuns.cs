@@ -31,8 +31,7 @@ namespace VelteVio.Scala40.AI
 
 
                 //Action execution
-                List<GameAction> toDo = null;
-                toDo = new List<GameAction>();
+                List<GameAction> toDo = new List<GameAction>();
 
 
                 /* TEST 1: find one run with target value */
