@@ -104,9 +104,9 @@ namespace VelteVio.Scala40
 
 			protected override int DoCompare(Card x, Card y)
 			{
-				int cxr = (this.FullSequrence && x == this.JokerReplacement) ? 14 : (FromAce && x.Rank == 1) ? 14 : x.Rank;
-				int cyr = (this.FullSequrence && y == this.JokerReplacement) ? 14 : (FromAce && y.Rank == 1) ? 14 : y.Rank;
-				return cxr.CompareTo(cyr);
+				int xRank = (this.FullSequrence && x == this.JokerReplacement) ? 14 : (FromAce && x.Rank == 1) ? 14 : x.Rank;
+				int yRank = (this.FullSequrence && y == this.JokerReplacement) ? 14 : (FromAce && y.Rank == 1) ? 14 : y.Rank;
+				return xRank.CompareTo(yRank);
 			}
 		}
 	}

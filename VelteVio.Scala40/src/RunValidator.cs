@@ -119,7 +119,7 @@ namespace VelteVio.Scala40
 			bool fromAce = ranks[1] && !ranks[2];
 			if (fromAce && ranks[0] && ranks[3] && !ranks[13]) { fromAce = false; }
 			bool replacingJolly = false;
-			int lastTest = 1;
+			int rankBeforeRun = 1;
 			// State 0 is before the run, 1 inside it, 2 after it; the joker may fill one gap while
 			// in state 1.
 			for (int i = (fromAce?2:1); i <= 13; i++)
@@ -134,7 +134,7 @@ namespace VelteVio.Scala40
 						}
 						else
 						{
-							lastTest = i;
+							rankBeforeRun = i;
 						}
 						break;
 					case 1:
@@ -142,7 +142,7 @@ namespace VelteVio.Scala40
 						{
 							if (!replacingJolly && ranks[0])
 							{
-								if (jokerReplacement != null && jokerReplacement.Rank != i && jokerReplacement.Rank != lastTest) return RunValidity.RankNotMatch;
+								if (jokerReplacement != null && jokerReplacement.Rank != i && jokerReplacement.Rank != rankBeforeRun) return RunValidity.RankNotMatch;
 								replacingJolly = true;
 							}
 							else
