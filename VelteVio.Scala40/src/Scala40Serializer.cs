@@ -41,12 +41,12 @@ public sealed class Scala40Serializer : global::ProtoBuf.Meta.TypeModel
     /// </summary>
     private static  void Write(Card obj, global::ProtoBuf.ProtoWriter dest)
 {
-        var writer = (global::VelteVio.Scala40.SerializedCard)obj;
-        if (writer.GetType() != typeof(global::VelteVio.Scala40.SerializedCard))
-            global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::VelteVio.Scala40.SerializedCard), writer.GetType());
+        var serializedCard = (global::VelteVio.Scala40.SerializedCard)obj;
+        if (serializedCard.GetType() != typeof(global::VelteVio.Scala40.SerializedCard))
+            global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::VelteVio.Scala40.SerializedCard), serializedCard.GetType());
         // Id is always written, even when it is 0, so every card entry is at least one header and
         // one varint.
-        var field0 = writer.Id;
+        var field0 = serializedCard.Id;
         global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
         global::ProtoBuf.ProtoWriter.WriteInt32(field0, dest);
         
@@ -56,35 +56,35 @@ public sealed class Scala40Serializer : global::ProtoBuf.Meta.TypeModel
     /// </summary>
     private static Card Read(Card obj, global::ProtoBuf.ProtoReader source)
 {
-        var writer = (global::VelteVio.Scala40.SerializedCard)obj;
+        var serializedCard = (global::VelteVio.Scala40.SerializedCard)obj;
         int num;
         while ((num = source.ReadFieldHeader()) > 0)
         { switch (num)
             {
                 // The instance is created on the first field and registered with the reader right
                 // away, so later references to it within the same stream resolve to this object.
-                case 1: { if (writer == null) { var __newRef = new global::VelteVio.Scala40.SerializedCard(); global::ProtoBuf.ProtoReader.NoteObject(__newRef, source); writer = __newRef; };
+                case 1: { if (serializedCard == null) { var __newRef = new global::VelteVio.Scala40.SerializedCard(); global::ProtoBuf.ProtoReader.NoteObject(__newRef, source); serializedCard = __newRef; };
                     var val0 = source.ReadInt32();
-                    writer.Id = (int)val0;
+                    serializedCard.Id = val0;
                     break;
                 }
 
                 // Unknown fields are skipped instead of rejected, so a newer writer can add fields
                 // that this reader ignores.
                 default:
-                    { if (writer == null) { var __newRef = new global::VelteVio.Scala40.SerializedCard(); global::ProtoBuf.ProtoReader.NoteObject(__newRef, source); writer = __newRef; };
+                    { if (serializedCard == null) { var __newRef = new global::VelteVio.Scala40.SerializedCard(); global::ProtoBuf.ProtoReader.NoteObject(__newRef, source); serializedCard = __newRef; };
                         source.SkipField();
                         break;
                     }
             }
         }
         // A card message with no fields still gives a new SerializedCard, never null.
-        if (writer == null)
-        { var __newRef = new global::VelteVio.Scala40.SerializedCard(); global::ProtoBuf.ProtoReader.NoteObject(__newRef, source); writer = __newRef; };
+        if (serializedCard == null)
+        { var __newRef = new global::VelteVio.Scala40.SerializedCard(); global::ProtoBuf.ProtoReader.NoteObject(__newRef, source); serializedCard = __newRef; };
         
-        obj = (Card)writer;
+        obj = serializedCard;
 
-        return (Card)obj;
+        return obj;
 }
     
     #endregion
@@ -215,7 +215,7 @@ public sealed class Scala40Serializer : global::ProtoBuf.Meta.TypeModel
                 case 1: { if (obj == null) { var __newRef = new global::VelteVio.Scala40.GameState(); global::ProtoBuf.ProtoReader.NoteObject(__newRef, source); obj = __newRef; };
                     // Convert.ToByte throws OverflowException for values outside 0 to 255 instead
                     // of truncating them. A stored 256 or -1 makes the whole read fail.
-                    var val0 = (global::VelteVio.Scala40.GameVariants) global::System.Convert.ToByte((int) source.ReadInt32());
+                    var val0 = (global::VelteVio.Scala40.GameVariants) global::System.Convert.ToByte(source.ReadInt32());
                     obj.Variants = val0;
                     break;
                 }
@@ -246,12 +246,12 @@ public sealed class Scala40Serializer : global::ProtoBuf.Meta.TypeModel
                 case 4: { if (obj == null) { var __newRef = new global::VelteVio.Scala40.GameState(); global::ProtoBuf.ProtoReader.NoteObject(__newRef, source); obj = __newRef; };
                     var existing = obj.Players;
                     var added = new System.Collections.Generic.List<global::VelteVio.Scala40.Player>();
-                    var t_obj = source.FieldNumber;
+                    var fieldNumber = source.FieldNumber;
                     do {
                         var tok = global::ProtoBuf.ProtoReader.StartSubItem(source);
                         var val3 = Read((global::VelteVio.Scala40.Player) null, source);
                         global::ProtoBuf.ProtoReader.EndSubItem(tok, source); added.Add(val3);
-                    }while (source.TryReadFieldHeader(t_obj));
+                    }while (source.TryReadFieldHeader(fieldNumber));
                     // New players are appended after any existing array instead of replacing it.
                     // With 2 players already present and 3 read, the result is an array of 5 whose
                     // first two are the old ones.
@@ -271,10 +271,10 @@ public sealed class Scala40Serializer : global::ProtoBuf.Meta.TypeModel
 
                 case 6: { if (obj == null) { var __newRef = new global::VelteVio.Scala40.GameState(); global::ProtoBuf.ProtoReader.NoteObject(__newRef, source); obj = __newRef; };
                     TurnPhase val5;
-                    var __flag_6 = source.ReadInt32();
+                    var wireValue = source.ReadInt32();
                     // This must map the same numbers back as the writer uses. Any other number
                     // throws, so a stream with a newer phase cannot be loaded by this reader.
-                    switch (__flag_6)
+                    switch (wireValue)
                     {
                         case 0:
                             val5 = TurnPhase.None;
@@ -286,7 +286,7 @@ public sealed class Scala40Serializer : global::ProtoBuf.Meta.TypeModel
                             val5 = TurnPhase.Play;
                             break;
                         default:
-                            source.ThrowEnumException(typeof(global::VelteVio.Scala40.TurnPhase), __flag_6);
+                            source.ThrowEnumException(typeof(global::VelteVio.Scala40.TurnPhase), wireValue);
                             val5 = default(TurnPhase);
                             break;
                     }
@@ -389,19 +389,19 @@ public sealed class Scala40Serializer : global::ProtoBuf.Meta.TypeModel
                 // is one, so reading into a populated zone adds to its contents instead of
                 // replacing them.
                 case 1: { if (obj == null) { var __newRef = new global::VelteVio.Scala40.SimpleZone(); global::ProtoBuf.ProtoReader.NoteObject(__newRef, source); obj = __newRef; };
-                    var __voidRef = obj.Cards;System.Collections.Generic.List<Card> __tmp__ref = __voidRef;
+                    var __tmpRef = obj.Cards;System.Collections.Generic.List<Card> __tmp__ref = __tmpRef;
                     // A new list is made only when the property is null.
-                    if (__tmp__ref == null) __voidRef = new System.Collections.Generic.List<global::VelteVio.Scala40.Card>();
-                    var t_obj = source.FieldNumber;
+                    if (__tmp__ref == null) __tmpRef = new System.Collections.Generic.List<global::VelteVio.Scala40.Card>();
+                    var fieldNumber = source.FieldNumber;
                     do {
                         var tok = global::ProtoBuf.ProtoReader.StartSubItem(source);
                         var val0 = Read((global::VelteVio.Scala40.Card) null, source);
-                        global::ProtoBuf.ProtoReader.EndSubItem(tok, source); __voidRef.Add((Card)val0);
-                    }while (source.TryReadFieldHeader(t_obj));
+                        global::ProtoBuf.ProtoReader.EndSubItem(tok, source); __tmpRef.Add(val0);
+                    }while (source.TryReadFieldHeader(fieldNumber));
                     // When the existing list was appended to in place, the setter is not called
                     // again. It runs only for a freshly created list.
-                    if (ReferenceEquals(__voidRef, __tmp__ref)) __voidRef = null;
-                    if (__voidRef != null) obj.Cards = __voidRef;
+                    if (ReferenceEquals(__tmpRef, __tmp__ref)) __tmpRef = null;
+                    if (__tmpRef != null) obj.Cards = __tmpRef;
                     break;
                 }
 
@@ -474,7 +474,7 @@ public sealed class Scala40Serializer : global::ProtoBuf.Meta.TypeModel
             {
                 case 1: { if (obj == null) { var __newRef = new global::VelteVio.Scala40.Player(); global::ProtoBuf.ProtoReader.NoteObject(__newRef, source); obj = __newRef; };
                     var val0 = source.ReadInt32();
-                    obj.Id = (int)val0;
+                    obj.Id = val0;
                     break;
                 }
 
@@ -489,7 +489,7 @@ public sealed class Scala40Serializer : global::ProtoBuf.Meta.TypeModel
 
                 case 3: { if (obj == null) { var __newRef = new global::VelteVio.Scala40.Player(); global::ProtoBuf.ProtoReader.NoteObject(__newRef, source); obj = __newRef; };
                     var val2 = source.ReadInt32();
-                    obj.Apertura = (int)val2;
+                    obj.Apertura = val2;
                     break;
                 }
 
@@ -554,8 +554,8 @@ public sealed class Scala40Serializer : global::ProtoBuf.Meta.TypeModel
     private static TurnPhase Read(TurnPhase obj, global::ProtoBuf.ProtoReader source)
 {
         TurnPhase val;
-        var __flag_1 = (int) source.ReadInt32();
-        switch (__flag_1)
+        var wireValue = source.ReadInt32();
+        switch (wireValue)
         {
             case 0:
                 val = TurnPhase.None;
@@ -567,7 +567,7 @@ public sealed class Scala40Serializer : global::ProtoBuf.Meta.TypeModel
                 val = TurnPhase.Play;
                 break;
             default:
-                source.ThrowEnumException(typeof(global::VelteVio.Scala40.TurnPhase), __flag_1);
+                source.ThrowEnumException(typeof(global::VelteVio.Scala40.TurnPhase), wireValue);
                 val = default(TurnPhase);
                 break;
         }
@@ -609,16 +609,16 @@ public sealed class Scala40Serializer : global::ProtoBuf.Meta.TypeModel
         { switch (num)
             {
                 case 1: { if (obj == null) { var __newRef = new global::VelteVio.Scala40.RunZone(); global::ProtoBuf.ProtoReader.NoteObject(__newRef, source); obj = __newRef; };
-                    var __voidRef = obj.Runs;System.Collections.Generic.List<Run> __tmp__ref = __voidRef;
-                    if (__tmp__ref == null) __voidRef = new System.Collections.Generic.List<global::VelteVio.Scala40.Run>();
-                    var t_obj = source.FieldNumber;
+                    var __tmpRef = obj.Runs;System.Collections.Generic.List<Run> __tmp__ref = __tmpRef;
+                    if (__tmp__ref == null) __tmpRef = new System.Collections.Generic.List<global::VelteVio.Scala40.Run>();
+                    var fieldNumber = source.FieldNumber;
                     do {
                         var tok = global::ProtoBuf.ProtoReader.StartSubItem(source);
                         var val0 = Read((global::VelteVio.Scala40.Run) null, source);
-                        global::ProtoBuf.ProtoReader.EndSubItem(tok, source); __voidRef.Add((Run)val0);
-                    }while (source.TryReadFieldHeader(t_obj));
-                    if (ReferenceEquals(__voidRef, __tmp__ref)) __voidRef = null;
-                    if (__voidRef != null) obj.Runs = __voidRef;
+                        global::ProtoBuf.ProtoReader.EndSubItem(tok, source); __tmpRef.Add(val0);
+                    }while (source.TryReadFieldHeader(fieldNumber));
+                    if (ReferenceEquals(__tmpRef, __tmp__ref)) __tmpRef = null;
+                    if (__tmpRef != null) obj.Runs = __tmpRef;
                     break;
                 }
 
@@ -661,7 +661,7 @@ public sealed class Scala40Serializer : global::ProtoBuf.Meta.TypeModel
             {
                 case 1: { if (obj == null) { var __newRef = new global::VelteVio.Scala40.RunId(); global::ProtoBuf.ProtoReader.NoteObject(__newRef, source); obj = __newRef; };
                     var val0 = source.ReadInt32();
-                    obj.Value = (int)val0;
+                    obj.Value = val0;
                     break;
                 }
 
@@ -721,21 +721,21 @@ public sealed class Scala40Serializer : global::ProtoBuf.Meta.TypeModel
             {
                 case 1: { if (obj == null) { var __newRef = new global::VelteVio.Scala40.GameInitializer(); global::ProtoBuf.ProtoReader.NoteObject(__newRef, source); obj = __newRef; };
                     var val0 = source.ReadInt32();
-                    obj.numberOfPlayers = (int)val0;
+                    obj.numberOfPlayers = val0;
                     break;
                 }
 
                 // Same range rule as GameState.Variants: a stored value above 255 or below 0 makes
                 // the read throw.
                 case 2: { if (obj == null) { var __newRef = new global::VelteVio.Scala40.GameInitializer(); global::ProtoBuf.ProtoReader.NoteObject(__newRef, source); obj = __newRef; };
-                    var val1 = (global::VelteVio.Scala40.GameVariants) global::System.Convert.ToByte((int) source.ReadInt32());
-                    obj.variants = (global::VelteVio.Scala40.GameVariants)val1;
+                    var val1 = (global::VelteVio.Scala40.GameVariants) global::System.Convert.ToByte(source.ReadInt32());
+                    obj.variants = val1;
                     break;
                 }
 
                 case 3: { if (obj == null) { var __newRef = new global::VelteVio.Scala40.GameInitializer(); global::ProtoBuf.ProtoReader.NoteObject(__newRef, source); obj = __newRef; };
                     var val2 = source.ReadInt32();
-                    obj.randomSeed = (int)val2;
+                    obj.randomSeed = val2;
                     break;
                 }
 
@@ -811,22 +811,22 @@ public sealed class Scala40Serializer : global::ProtoBuf.Meta.TypeModel
         { switch (num)
             {
                 case 1: { if (obj == null) { var __newRef = new global::VelteVio.Scala40.Run(); global::ProtoBuf.ProtoReader.NoteObject(__newRef, source); obj = __newRef; };
-                    var __voidRef = obj.Cards;System.Collections.Generic.List<Card> __tmp__ref = __voidRef;
-                    if (__tmp__ref == null) __voidRef = new System.Collections.Generic.List<global::VelteVio.Scala40.Card>();
-                    var t_obj = source.FieldNumber;
+                    var __tmpRef = obj.Cards;System.Collections.Generic.List<Card> __tmp__ref = __tmpRef;
+                    if (__tmp__ref == null) __tmpRef = new System.Collections.Generic.List<global::VelteVio.Scala40.Card>();
+                    var fieldNumber = source.FieldNumber;
                     do {
                         var tok = global::ProtoBuf.ProtoReader.StartSubItem(source);
                         var val0 = Read((global::VelteVio.Scala40.Card) null, source);
-                        global::ProtoBuf.ProtoReader.EndSubItem(tok, source); __voidRef.Add((Card)val0);
-                    }while (source.TryReadFieldHeader(t_obj));
-                    if (ReferenceEquals(__voidRef, __tmp__ref)) __voidRef = null;
-                    if (__voidRef != null) obj.Cards = __voidRef;
+                        global::ProtoBuf.ProtoReader.EndSubItem(tok, source); __tmpRef.Add(val0);
+                    }while (source.TryReadFieldHeader(fieldNumber));
+                    if (ReferenceEquals(__tmpRef, __tmp__ref)) __tmpRef = null;
+                    if (__tmpRef != null) obj.Cards = __tmpRef;
                     break;
                 }
 
                 case 2: { if (obj == null) { var __newRef = new global::VelteVio.Scala40.Run(); global::ProtoBuf.ProtoReader.NoteObject(__newRef, source); obj = __newRef; };
                     var val1 = source.ReadInt32();
-                    obj.Id = (int)val1;
+                    obj.Id = val1;
                     break;
                 }
 
@@ -835,7 +835,7 @@ public sealed class Scala40Serializer : global::ProtoBuf.Meta.TypeModel
                 case 3: { if (obj == null) { var __newRef = new global::VelteVio.Scala40.Run(); global::ProtoBuf.ProtoReader.NoteObject(__newRef, source); obj = __newRef; };
                     var __tmp_obj = obj.JokerReplacement;
                     var tok = global::ProtoBuf.ProtoReader.StartSubItem(source);
-                    var ttJokerReplacement = Read((global::VelteVio.Scala40.Card) __tmp_obj, source);
+                    var ttJokerReplacement = Read(__tmp_obj, source);
                     global::ProtoBuf.ProtoReader.EndSubItem(tok, source);
                     if (ttJokerReplacement != null) obj.JokerReplacement = ttJokerReplacement;
                     break;
@@ -843,7 +843,7 @@ public sealed class Scala40Serializer : global::ProtoBuf.Meta.TypeModel
 
                 case 4: { if (obj == null) { var __newRef = new global::VelteVio.Scala40.Run(); global::ProtoBuf.ProtoReader.NoteObject(__newRef, source); obj = __newRef; };
                     var val10 = source.ReadInt32();
-                    obj.Owner = (int)val10;
+                    obj.Owner = val10;
                     break;
                 }
 
@@ -919,12 +919,12 @@ public sealed class Scala40Serializer : global::ProtoBuf.Meta.TypeModel
             case 10: return Read((global::VelteVio.Scala40.GameReplay)value, source);
             case 11: return Read((global::VelteVio.Scala40.MatchState)value, source);
             case 12: return Read((global::VelteVio.Scala40.SerializedCard)value, source);
-            // Value types go through _13 and _16, because a null object cannot be cast straight to
-            // an enum.
-            case 13: return _13(value, source);
+            // Value types go through ReadBoxedGameVariants and ReadBoxedTurnPhase, because a null
+            // object cannot be cast straight to an enum.
+            case 13: return ReadBoxedGameVariants(value, source);
             case 14: return Read((global::VelteVio.Scala40.SimpleZone)value, source);
             case 15: return Read((global::VelteVio.Scala40.Player)value, source);
-            case 16: return _16(value, source);
+            case 16: return ReadBoxedTurnPhase(value, source);
             case 17: return Read((global::VelteVio.Scala40.RunZone)value, source);
             case 18: return Read((global::VelteVio.Scala40.RunId)value, source);
             case 19: return Read((global::VelteVio.Scala40.GameInitializer)value, source);
@@ -937,12 +937,13 @@ public sealed class Scala40Serializer : global::ProtoBuf.Meta.TypeModel
     /// GameVariants is a value type, so a null initial value becomes its default instead of failing
     /// when the null is unboxed.
     /// </summary>
-    internal static object _13(object initialValue, global::ProtoBuf.ProtoReader source)
+    internal static object ReadBoxedGameVariants(object initialValue, global::ProtoBuf.ProtoReader source)
         => Read((initialValue != null ? (global::VelteVio.Scala40.GameVariants)initialValue : default(global::VelteVio.Scala40.GameVariants)), source);
     /// <summary>
-    /// Same as _13, but for TurnPhase. Null becomes default(TurnPhase) before the read.
+    /// Same as ReadBoxedGameVariants, but for TurnPhase. Null becomes default(TurnPhase) before
+    /// the read.
     /// </summary>
-    internal static object _16(object initialValue, global::ProtoBuf.ProtoReader source)
+    internal static object ReadBoxedTurnPhase(object initialValue, global::ProtoBuf.ProtoReader source)
         => Read((initialValue != null ? (global::VelteVio.Scala40.TurnPhase)initialValue : default(global::VelteVio.Scala40.TurnPhase)), source);
 
     #endregion
@@ -1025,12 +1026,12 @@ public sealed class Scala40Serializer : global::ProtoBuf.Meta.TypeModel
                     var __tmpRef = obj.Actions;
                     var __tmp__ref = __tmpRef;
                     if (__tmpRef == null) __tmpRef = new System.Collections.Generic.List<global::VelteVio.Scala40.GameAction>();
-                    var t_obj = source.FieldNumber;
+                    var fieldNumber = source.FieldNumber;
                     do {
                         var tok = global::ProtoBuf.ProtoReader.StartSubItem(source);
                         var val0 = Read((global::VelteVio.Scala40.GameAction) null, source);
-                        global::ProtoBuf.ProtoReader.EndSubItem(tok, source); __tmpRef.Add((GameAction) val0);
-                    }while (source.TryReadFieldHeader(t_obj));
+                        global::ProtoBuf.ProtoReader.EndSubItem(tok, source); __tmpRef.Add(val0);
+                    }while (source.TryReadFieldHeader(fieldNumber));
                     // The setter is called only when a new list was created. An existing list just
                     // gets the new actions appended.
                     if (ReferenceEquals(__tmpRef, __tmp__ref)) __tmpRef = null;
@@ -1085,7 +1086,7 @@ public sealed class Scala40Serializer : global::ProtoBuf.Meta.TypeModel
             {
                 case 1: { if (obj == null) { var __newRef = new global::VelteVio.Scala40.Discard(); global::ProtoBuf.ProtoReader.NoteObject(__newRef, source); obj = __newRef; };
                     var val0 = source.ReadInt32();
-                    obj.PlayerId = (int)val0;
+                    obj.PlayerId = val0;
                     break;
                 }
 
@@ -1166,23 +1167,23 @@ public sealed class Scala40Serializer : global::ProtoBuf.Meta.TypeModel
             {
                 case 1: { if (obj == null) { var __newRef = new global::VelteVio.Scala40.MakeRun(); global::ProtoBuf.ProtoReader.NoteObject(__newRef, source); obj = __newRef; };
                     var val0 = source.ReadInt32();
-                    obj.PlayerId = (int)val0;
+                    obj.PlayerId = val0;
                     break;
                 }
 
                 case 2: { if (obj == null) { var __newRef = new global::VelteVio.Scala40.MakeRun(); global::ProtoBuf.ProtoReader.NoteObject(__newRef, source); obj = __newRef; };
                     // The property is typed IList<Card>. When it is null, a List<Card> is created
                     // and assigned.
-                    var __voidRef = obj.SelectedCards;System.Collections.Generic.IList<Card> __tmp__ref = __voidRef;
-                    if (__tmp__ref == null) __voidRef = new System.Collections.Generic.List<global::VelteVio.Scala40.Card>();
-                    var t_obj = source.FieldNumber;
+                    var __tmpRef = obj.SelectedCards;System.Collections.Generic.IList<Card> __tmp__ref = __tmpRef;
+                    if (__tmp__ref == null) __tmpRef = new System.Collections.Generic.List<global::VelteVio.Scala40.Card>();
+                    var fieldNumber = source.FieldNumber;
                     do {
                         var tok = global::ProtoBuf.ProtoReader.StartSubItem(source);
                         var val1 = Read((global::VelteVio.Scala40.Card) null, source);
-                        global::ProtoBuf.ProtoReader.EndSubItem(tok, source); __voidRef.Add((Card)val1);
-                    }while (source.TryReadFieldHeader(t_obj));
-                    if (ReferenceEquals(__voidRef, __tmp__ref)) __voidRef = null;
-                    if (__voidRef != null) obj.SelectedCards = __voidRef;
+                        global::ProtoBuf.ProtoReader.EndSubItem(tok, source); __tmpRef.Add(val1);
+                    }while (source.TryReadFieldHeader(fieldNumber));
+                    if (ReferenceEquals(__tmpRef, __tmp__ref)) __tmpRef = null;
+                    if (__tmpRef != null) obj.SelectedCards = __tmpRef;
                     break;
                 }
 
@@ -1191,7 +1192,7 @@ public sealed class Scala40Serializer : global::ProtoBuf.Meta.TypeModel
                     var tok = global::ProtoBuf.ProtoReader.StartSubItem(source);
                     // AttachTo is read into the existing RunId when there is one. It is assigned
                     // back only when the read produced a value.
-                    var ttAttachTo = Read((global::VelteVio.Scala40.RunId) __tmp_obj, source);
+                    var ttAttachTo = Read(__tmp_obj, source);
                     global::ProtoBuf.ProtoReader.EndSubItem(tok, source);
                     if (ttAttachTo != null) obj.AttachTo = ttAttachTo;
                     break;
@@ -1200,7 +1201,7 @@ public sealed class Scala40Serializer : global::ProtoBuf.Meta.TypeModel
                 case 4: { if (obj == null) { var __newRef = new global::VelteVio.Scala40.MakeRun(); global::ProtoBuf.ProtoReader.NoteObject(__newRef, source); obj = __newRef; };
                     var __tmp_obj = obj.JokerReplaces;
                     var tok = global::ProtoBuf.ProtoReader.StartSubItem(source);
-                    var ttJokerReplaces = Read((global::VelteVio.Scala40.Card) __tmp_obj, source);
+                    var ttJokerReplaces = Read(__tmp_obj, source);
                     global::ProtoBuf.ProtoReader.EndSubItem(tok, source);
                     if (ttJokerReplaces != null) obj.JokerReplaces = ttJokerReplaces;
                     break;
@@ -1244,7 +1245,7 @@ public sealed class Scala40Serializer : global::ProtoBuf.Meta.TypeModel
             {
                 case 1: { if (obj == null) { var __newRef = new global::VelteVio.Scala40.PickUp(); global::ProtoBuf.ProtoReader.NoteObject(__newRef, source); obj = __newRef; };
                     var val0 = source.ReadInt32();
-                    obj.PlayerId = (int)val0;
+                    obj.PlayerId = val0;
                     break;
                 }
 
@@ -1286,7 +1287,7 @@ public sealed class Scala40Serializer : global::ProtoBuf.Meta.TypeModel
             {
                 case 1: { if (obj == null) { var __newRef = new global::VelteVio.Scala40.Draw(); global::ProtoBuf.ProtoReader.NoteObject(__newRef, source); obj = __newRef; };
                     var val0 = source.ReadInt32();
-                    obj.PlayerId = (int)val0;
+                    obj.PlayerId = val0;
                     break;
                 }
 
@@ -1328,7 +1329,7 @@ public sealed class Scala40Serializer : global::ProtoBuf.Meta.TypeModel
             {
                 case 1: { if (obj == null) { var __newRef = new global::VelteVio.Scala40.StartGame(); global::ProtoBuf.ProtoReader.NoteObject(__newRef, source); obj = __newRef; };
                     var val0 = source.ReadInt32();
-                    obj.PlayerId = (int)val0;
+                    obj.PlayerId = val0;
                     break;
                 }
 
@@ -1563,12 +1564,12 @@ public sealed class Scala40Serializer : global::ProtoBuf.Meta.TypeModel
                     var __tmpRef = obj.Actions;
                     var __tmp__ref = __tmpRef;
                     if (__tmpRef == null) __tmpRef = new System.Collections.Generic.List<global::VelteVio.Scala40.GameAction>();
-                    var t_obj = source.FieldNumber;
+                    var fieldNumber = source.FieldNumber;
                     do {
                         var tok = global::ProtoBuf.ProtoReader.StartSubItem(source);
                         var val0 = Read((global::VelteVio.Scala40.GameAction) null, source);
-                        global::ProtoBuf.ProtoReader.EndSubItem(tok, source); __tmpRef.Add((GameAction) val0);
-                    }while (source.TryReadFieldHeader(t_obj));
+                        global::ProtoBuf.ProtoReader.EndSubItem(tok, source); __tmpRef.Add(val0);
+                    }while (source.TryReadFieldHeader(fieldNumber));
                     if (ReferenceEquals(__tmpRef, __tmp__ref)) __tmpRef = null;
                     if (__tmpRef != null) obj.Actions = __tmpRef;
                     break;
@@ -1641,7 +1642,7 @@ public sealed class Scala40Serializer : global::ProtoBuf.Meta.TypeModel
             {
                 case 1: { if (obj == null) { var __newRef = new global::VelteVio.Scala40.MatchState(); global::ProtoBuf.ProtoReader.NoteObject(__newRef, source); obj = __newRef; };
                     var val0 = source.ReadInt32();
-                    obj.targetScore = (int)val0;
+                    obj.targetScore = val0;
                     break;
                 }
 
@@ -1655,11 +1656,11 @@ public sealed class Scala40Serializer : global::ProtoBuf.Meta.TypeModel
                     // consecutive field 2 entries in one pass.
                     if (source.WireType != global::ProtoBuf.WireType.String)
                     {
-                        var t_obj = source.FieldNumber;
+                        var fieldNumber = source.FieldNumber;
                         do {
                             var val1 = source.ReadInt32();
-                            __tmpRef.Add((int)val1);
-                        }while (source.TryReadFieldHeader(t_obj));
+                            __tmpRef.Add(val1);
+                        }while (source.TryReadFieldHeader(fieldNumber));
                     }
                     else
                     {
@@ -1670,7 +1671,7 @@ public sealed class Scala40Serializer : global::ProtoBuf.Meta.TypeModel
                         while (global::ProtoBuf.ProtoReader.HasSubValue(global::ProtoBuf.WireType.Variant, source))
                         {
                             var val1 = source.ReadInt32();
-                            __tmpRef.Add((int)val1);
+                            __tmpRef.Add(val1);
                         }
                         global::ProtoBuf.ProtoReader.EndSubItem(tok, source);
                     }
@@ -1689,11 +1690,11 @@ public sealed class Scala40Serializer : global::ProtoBuf.Meta.TypeModel
                     if (__tmpRef == null) __tmpRef = new System.Collections.Generic.List<bool>();
                     if (source.WireType != global::ProtoBuf.WireType.String)
                     {
-                        var t_obj = source.FieldNumber;
+                        var fieldNumber = source.FieldNumber;
                         do {
                             var val1 = source.ReadBoolean();
-                            __tmpRef.Add((bool)val1);
-                        }while (source.TryReadFieldHeader(t_obj));
+                            __tmpRef.Add(val1);
+                        }while (source.TryReadFieldHeader(fieldNumber));
                     }
                     else
                     {
@@ -1701,7 +1702,7 @@ public sealed class Scala40Serializer : global::ProtoBuf.Meta.TypeModel
                         while (global::ProtoBuf.ProtoReader.HasSubValue(global::ProtoBuf.WireType.Variant, source))
                         {
                             var val1 = source.ReadBoolean();
-                            __tmpRef.Add((bool)val1);
+                            __tmpRef.Add(val1);
                         }
                         global::ProtoBuf.ProtoReader.EndSubItem(tok, source);
                     }
@@ -1712,7 +1713,7 @@ public sealed class Scala40Serializer : global::ProtoBuf.Meta.TypeModel
 
                 case 4: { if (obj == null) { var __newRef = new global::VelteVio.Scala40.MatchState(); global::ProtoBuf.ProtoReader.NoteObject(__newRef, source); obj = __newRef; };
                     var val2 = source.ReadInt32();
-                    obj.gamesPlayed = (int)val2;
+                    obj.gamesPlayed = val2;
                     break;
                 }
 
