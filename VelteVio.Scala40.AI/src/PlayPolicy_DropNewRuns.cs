@@ -40,8 +40,6 @@ namespace VelteVio.Scala40.AI
 
                 if (runsToDrop != null && runsToDrop.Count > 0)
                 {
-                    toDo = new List<GameAction>();
-
                     // Only the first group of runs found is used; its runs are laid down together.
                     int idx = 0;
 
